@@ -14,6 +14,7 @@ public class ButtonsManager : MonoBehaviour
     public string nextScene;
     public Text pourentage;
     public Text LoadingText;
+    public GameObject OptionsPanel;
     float minimaumLoadTime = 3.5f;
 
 
@@ -43,10 +44,10 @@ public class ButtonsManager : MonoBehaviour
 
     public void Continue()
     {
-        if (File.Exists(Application.persistentDataPath + "File.sav") && ContinueGame.interactable == true)
+        if (File.Exists(Application.persistentDataPath + "/File.sav") && ContinueGame.interactable == true)
 
         {
-
+            StartCoroutine(New(nextScene));
         }
     }
 
@@ -104,7 +105,7 @@ public class ButtonsManager : MonoBehaviour
 
     public void Option()
     {
-
+        OptionsPanel.SetActive(true);
     }
 }
 

@@ -117,7 +117,7 @@ public class OptionsMenu : MonoBehaviour
         musicVolume.value = optionSave.musicVolume;
         TextureQualityDropdown.value = optionSave.TextureQuality;
         vSyncDropdown.value = optionSave.vSync;
-        antiAlliasingDropdown.value = optionSave.antiAliasing;
+        antiAlliasingDropdown.value = (int)Mathf.Log(optionSave.antiAliasing, 2);
         fullScreenToggle.isOn = optionSave.FullScreen;
         resolutionDropdown.value = optionSave.resolutionIndex;
         GraphicsQuality.value = optionSave.GraphicsLevel;

@@ -88,9 +88,9 @@ public class PlayerManager : MonoBehaviour
         }
 
         RaycastHit hit;
-        // Sweeps from the "MainCam" child along world +Z, not the camera's facing; the chest is
-        // matched by collider name, and triggers count as hits.
-        if (Physics.SphereCast(transform.Find("MainCam").position, radius, Vector3.forward, out hit, maxDist, ~0, QueryTriggerInteraction.Collide))
+        // Sweeps from the "MainCam" child along the camera's facing; the chest is matched by
+        // collider name, and triggers count as hits.
+        if (Physics.SphereCast(transform.Find("MainCam").position, radius, transform.Find("MainCam").forward, out hit, maxDist, ~0, QueryTriggerInteraction.Collide))
         {
             if (hit.collider.name == "Chest")
             {
@@ -151,7 +151,7 @@ public class PlayerManager : MonoBehaviour
         RaycastHit hit;
         // Uses a fixed radius and distance of 4, separate from the radius and maxDist used for the
         // chest.
-        if (Physics.SphereCast(transform.Find("MainCam").position, 4, Vector3.forward, out hit, 4 , ~0, QueryTriggerInteraction.Collide))
+        if (Physics.SphereCast(transform.Find("MainCam").position, 4, transform.Find("MainCam").forward, out hit, 4 , ~0, QueryTriggerInteraction.Collide))
         {
             if (hit.collider.tag == "Weapon")
             {
