@@ -26,6 +26,8 @@ namespace UnityEngine
         public static bool quit;
         public static Vector2 mouse;
         public static string typed = "";
+        /// <summary>What the GUI's text field shows this frame; null when OnGUI draws none.</summary>
+        public static string textField;
 
         static Engine() => Reset();
 
@@ -46,6 +48,7 @@ namespace UnityEngine
             foreach (var r in routines.ToList())
                 if (r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) routines.Remove(r);
                 else if (frame >= r.frame && time >= r.time) Step(r);
+            textField = null;
             Each("OnGUI", b => b.started);
             mouse = default;
             typed = "";

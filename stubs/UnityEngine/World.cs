@@ -187,7 +187,7 @@ namespace UnityEngine
 
     public static class GUI
     {
-        public static string TextField(Rect position, string text) => text + Input.inputString;
+        public static string TextField(Rect position, string text) => Engine.textField = text + Input.inputString;
     }
 
     public class CanvasGroup : Behaviour
