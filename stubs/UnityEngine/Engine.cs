@@ -54,11 +54,6 @@ namespace UnityEngine
             typed = "";
         }
 
-        public static void Wait(float seconds, params KeyCode[] keys)
-        {
-            for (var i = (int)Math.Round(seconds * 60); i > 0; i--) Frame(keys);
-        }
-
         public static void Load(string name)
         {
             objects.ToList().ForEach(Object.Destroy);
@@ -149,7 +144,7 @@ namespace UnityEngine
         public static float timeScale = 1;
     }
 
-    public enum KeyCode { None, Backspace, Return, Escape, Space, A, D, E, F, P, S, W, UpArrow, DownArrow, RightArrow, LeftArrow, RightShift, LeftShift, LeftAlt, Mouse0 }
+    public enum KeyCode { Backspace, Return, Escape, Space, A, D, E, F, P, S, W, UpArrow, DownArrow, RightArrow, LeftArrow, RightShift, LeftShift, LeftAlt, Mouse0 }
 
     public static class Input
     {

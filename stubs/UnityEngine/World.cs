@@ -39,7 +39,7 @@ namespace UnityEngine
         }
     }
 
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
+    public enum QueryTriggerInteraction { Collide = 2 }
 
     public struct RaycastHit { public Collider collider; }
 
@@ -70,7 +70,7 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode { Force, Acceleration = 5 }
+    public enum ForceMode { Acceleration = 5 }
 
     public class Rigidbody : Component
     {
