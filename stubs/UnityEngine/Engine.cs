@@ -32,6 +32,7 @@ namespace UnityEngine
         static Engine() => Reset();
 
         public static List<GameObject> Live() => objects.Where(g => g.activeInHierarchy).ToList();
+        internal static List<T> Live<T>() => Live().SelectMany(g => g.components).OfType<T>().ToList();
 
         /// <summary>One frame of 1/60 s with these keys held.</summary>
         public static void Frame(params KeyCode[] keys)
@@ -42,7 +43,7 @@ namespace UnityEngine
             Time.deltaTime = Time.timeScale / 60f;
             time += Time.deltaTime;
             loading.ToList().ForEach(op => op.Advance());
-            Live().ForEach(Wake);
+            objects.Where(g => g.transform.parent == null).ToList().ForEach(Wake);
             Each("Start", b => !b.started && (b.started = true));
             Each("Update", b => b.started);
             foreach (var r in routines.ToList())
@@ -91,7 +92,7 @@ namespace UnityEngine
 
         static void Each(string message, Func<MonoBehaviour, bool> pick)
         {
-            foreach (var b in Live().SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
+            foreach (var b in Live<MonoBehaviour>())
                 if (!b.destroyed && b.enabled && b.gameObject.activeInHierarchy && pick(b)) Send(b, message);
         }
 

@@ -34,7 +34,7 @@ namespace UnityEngine
             else if (obj is Component c) c.gameObject.components.Remove(c);
         }
 
-        public static T FindObjectOfType<T>() where T : Object => Engine.Live().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => Engine.Live<T>().FirstOrDefault();
     }
 
     public sealed class GameObject : Object

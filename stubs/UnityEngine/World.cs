@@ -33,7 +33,7 @@ namespace UnityEngine
             if (isGrounded) to.y = 0;
             transform.position = to;
             velocity = Time.deltaTime > 0 ? (to - from) / Time.deltaTime : Vector3.zero;
-            foreach (var trigger in Physics.Colliders().Where(c => c.isTrigger && c != this).ToList())
+            foreach (var trigger in Engine.Live<Collider>().Where(c => c.isTrigger && c != this))
                 if ((trigger.transform.position - to).magnitude > trigger.size + size) inside.Remove(trigger);
                 else if (inside.Add(trigger)) trigger.gameObject.SendMessage("OnTriggerEnter", this);
         }
@@ -45,14 +45,12 @@ namespace UnityEngine
 
     public static class Physics
     {
-        internal static IEnumerable<Collider> Colliders() => Engine.Live().SelectMany(g => g.components).OfType<Collider>();
-
         // The nearest collider whose sphere the swept sphere touches; those it overlaps at the origin are skipped.
         public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction queryTriggerInteraction)
         {
             hitInfo = default;
             direction = direction / direction.magnitude;
-            foreach (var c in Colliders())
+            foreach (var c in Engine.Live<Collider>())
             {
                 var m = origin - c.transform.position;
                 var reach = radius + c.size;
