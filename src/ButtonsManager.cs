@@ -60,9 +60,9 @@ public class ButtonsManager : MonoBehaviour
         yield return null;
         while (TheFader.alpha < 1)
         {
-            // Alpha follows game time minus 3.5 s: at 4.0 s it is 0.5, at 4.5 s it reaches 1 and
-            // loading starts.
-            TheFader.alpha = Time.time - minimaumLoadTime;
+            // Alpha rises 1 a second from the click: half a second later it is 0.5, after a
+            // second it reaches 1 and loading starts.
+            TheFader.alpha += Time.deltaTime;
             if (TheFader.alpha >= 1)
             {
                 break;

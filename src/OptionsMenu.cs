@@ -22,7 +22,10 @@ public class OptionsMenu : MonoBehaviour
 
     private void OnEnable()
     {
-        optionSave = new OptionsSave();                     // INSTANCIATING OPTION SAVE
+        // Starts from the settings in use, so saving keeps those the player leaves untouched.
+        optionSave = new OptionsSave { FullScreen = Screen.fullScreen, TextureQuality = QualitySettings.masterTextureLimit,
+            vSync = QualitySettings.vSyncCount, antiAliasing = QualitySettings.antiAliasing, resolutionIndex = resolutionDropdown.value,
+            musicVolume = AudioListener.volume, GraphicsLevel = QualitySettings.GetQualityLevel() };   // INSTANCIATING OPTION SAVE
         
 
         // Listeners are added before LoadSettings, so assigning loaded values to the controls
@@ -41,6 +44,7 @@ public class OptionsMenu : MonoBehaviour
         fullScreenToggle.isOn = Screen.fullScreen;              // SAVING FULL SCREEN
 
         resolutions = Screen.resolutions;                       // SAVING IN ARRAY ALL AVAILIBLE RESOLTIONS
+        resolutionDropdown.options.Clear();                     // CLEARING OPTIONS ADDED ON AN EARLIER ENABLE
         foreach(Resolution resolution in resolutions)           // FOREACH OF ARRAY 
         {
             // Dropdown index equals the index into resolutions, which is what resolutionIndex

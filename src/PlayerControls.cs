@@ -81,6 +81,11 @@ public class PlayerControls : MonoBehaviour
         {
             isWalking = true;
         }
+
+        else
+        {
+            isWalking = false;
+        }
     }
 
     private void FixedUpdate()
@@ -124,7 +129,8 @@ public class PlayerControls : MonoBehaviour
 
         if ( playerManger.CanMove)
         {
-            Vector3 Velocity = new Vector3(moveX, verticalVelocity, moveZ);
+            // verticalVelocity is the rise per physics step of 0.02 s, scaled here to this frame.
+            Vector3 Velocity = new Vector3(moveX, verticalVelocity * Time.deltaTime / Time.fixedDeltaTime, moveZ);
             // Turns the local move into the body's facing before Move.
             Velocity = transform.rotation * Velocity;
             StepCycle(speed);
@@ -142,15 +148,15 @@ public class PlayerControls : MonoBehaviour
             if (Input.GetButtonDown("Jump") && verticalVelocity <= 0) // CHECK IF ON THE GROUND
             {
                 verticalVelocity = 0;
-                // With jumpForce 8 and a fixed step of 0.02 the rise is 0.16 units a frame; in the
-                // air, gravity 0.75 removes 0.015 a frame.
+                // With jumpForce 8 and a fixed step of 0.02 the rise is 0.16 units a step; in the
+                // air, gravity 0.75 removes 0.75 of it a second.
                 verticalVelocity = jumpForce * Time.fixedDeltaTime;
                 PlayJumpSound();
             }
         }
         else
         {
-            verticalVelocity -= GaravityFactor * Time.fixedDeltaTime;
+            verticalVelocity -= GaravityFactor * Time.deltaTime;
         }
         // jump holds last frame's grounded state, so this fires on the frame of touching down, and
         // also on the first grounded frame since it starts false.
@@ -180,9 +186,9 @@ public class PlayerControls : MonoBehaviour
         {
             if (moveX != 0 || moveZ != 0)                                                                       // WHILE MVT
             {
-                // Advances by actual speed plus target speed times the fixed step: 6 + 6 at 0.02
-                // gives 0.24 a frame.
-                m_StepCycle += (m_CharacterController.velocity.magnitude + (speed * (isWalking ? 1f : m_RunstepLenghten))) * Time.fixedDeltaTime;      //  STEP CYCLE ++ WHILE MVT
+                // Advances by actual speed plus target speed times the frame time: 6 + 6 at 1/60 s
+                // gives 0.2 a frame.
+                m_StepCycle += (m_CharacterController.velocity.magnitude + (speed * (isWalking ? 1f : m_RunstepLenghten))) * Time.deltaTime;      //  STEP CYCLE ++ WHILE MVT
             }
         }
 
@@ -192,8 +198,8 @@ public class PlayerControls : MonoBehaviour
             return;
         }
                 
-        // The next step is due one interval later; with an interval of 5 and 0.24 a frame that is
-        // about every 21 frames.
+        // The next step is due one interval later; with an interval of 5 and 12 a second that is
+        // about every 0.42 s.
         m_NextStep = m_StepCycle + m_StepInterval;
 
 

@@ -114,7 +114,8 @@ public class PlayerManager : MonoBehaviour
                 StartCoroutine(KeyPicker());
             }
 
-            else
+            // Leaves the axe prompt that PickUpAxe set this frame.
+            else if (InteractionText.text != "(E) Pick Axe")
             {
                 InteractionText.text = string.Empty;
                 InteractionText.enabled = false;
@@ -270,7 +271,9 @@ public class PlayerManager : MonoBehaviour
         {
             CheatText = GUI.TextField(new Rect(0, 0, 300, 30), CheatText);
 
-            if (Input.GetKeyDown(KeyCode.Return))
+            // OnGUI runs for several events a frame, so the Return is handled in the Repaint pass
+            // alone; the Right Shift + Return that toggles the console is Update's.
+            if (Input.GetKeyDown(KeyCode.Return) && !Input.GetKey(KeyCode.RightShift) && Event.current.type == EventType.Repaint)
             {
                 // Any Return resumes time. Recognised commands clear and close the console; "SS"
                 // and unknown text leave a message in the field with the console open; empty input

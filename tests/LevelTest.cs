@@ -26,7 +26,8 @@ public class LevelTest : SceneTest
         try { Run("wait 3 W"); }
         finally { Console.SetOut(stdout); }
         var steps = output.ToString().Split('\n').Where(l => l.StartsWith("Player plays Step")).ToList();
-        Assert.True(steps.Count > 2);
+        // A step every 5 / (6 + 6) s from the first frame.
+        Assert.Equal(8, steps.Count);
         Assert.DoesNotContain(steps.Zip(steps.Skip(1)), pair => pair.First == pair.Second);
         Assert.Equal(18, Player.position.z, 1);
         Run("wait 1 W LeftShift");
@@ -38,11 +39,15 @@ public class LevelTest : SceneTest
         Assert.Equal(1, Player.forward.x, 3);
         Assert.Equal(-Math.Sin(75 * Math.PI / 180), Player.Find("MainCam").forward.y, 3);
 
-        // A second Space in the air does not jump again.
-        Run("Space", "wait 0.1", "Space");
+        // A second Space in the air does not jump again; the jump lasts as at the physics rate,
+        // 22 steps of 0.02 s.
+        Run("Space");
+        var start = Time.time;
+        Run("wait 0.1", "Space");
         var peak = 0f;
-        for (var i = 0; i < 60; i++, Run("")) peak = Math.Max(peak, Player.position.y);
+        for (var i = 0; i < 60 && Player.position.y > 0; i++, Run("")) peak = Math.Max(peak, Player.position.y);
         Assert.InRange(peak, 0.5f, 1f);
+        Assert.InRange(Time.time - start, 0.42f, 0.48f);
         Assert.True(Find<CharacterController>("Player").isGrounded);
 
         Run("Escape", "");
@@ -90,6 +95,8 @@ public class LevelTest : SceneTest
 
         Run("mouse -45 0");
         Assert.Equal("(E) Pick Axe", Interaction.text);
+        Run("wait 0.5 W");
+        Assert.Equal("(E) Pick Axe", Interaction.text);
         Run("E");
         Assert.Equal(Player.Find("MainCam").Find("WeaponHolder"), axe.parent);
         Assert.Equal((Vector3.zero, Quaternion.identity), (axe.localPosition, axe.localRotation));
@@ -115,7 +122,7 @@ public class LevelTest : SceneTest
         })
         {
             Run("", "RightShift Return");
-            Assert.Equal("", Engine.textField);
+            Assert.Equal(("", 0), (Engine.textField, Time.timeScale));
             Run("type " + command, "Return", "");
             Assert.True(check(), command);
             Assert.Null(Engine.textField);

@@ -63,15 +63,17 @@ public class MenuTest : SceneTest
         File.WriteAllText(Application.persistentDataPath + "/File.sav", "");
         Run("");
         Assert.True(Find<Button>("Continue").interactable);
-        Run("click Continue", "wait 1");
+        Run("click Continue", "wait 1.5");
         Assert.Equal("Level", Engine.scene);
     }
 
     [Fact]
-    public void NewGameLoadsTheLevel()
+    public void NewGameFadesFromTheClickThenLoadsTheLevel()
     {
         OpenMenu();
-        Run("click NewGame", "wait 5");
+        Run("wait 5", "click NewGame", "wait 0.5");
+        Assert.InRange(Find<CanvasGroup>("Fader").alpha, 0.4f, 0.6f);
+        Run("wait 1");
         Assert.Equal("Level", Engine.scene);
     }
 
@@ -101,6 +103,22 @@ public class MenuTest : SceneTest
         Assert.False(Find<Toggle>("FullScreen").isOn);
         Assert.Equal(new[] { 1, 2, 2, 1, 4 }, new[] { "TextureQuality", "VSync", "AntiAliasing", "Resolution", "GraphicsQuality" }.Select(n => Find<Dropdown>(n).value));
         Assert.Equal(0.5f, Find<Slider>("MusicVolume").value);
+    }
+
+    [Fact]
+    public void OptionsOpenedAgainListEachResolutionOnceAndSaveTheSettingsLeftUntouched()
+    {
+        OpenMenu();
+        Run("click Options", "set VSync 1");
+        // As the panel's back button would.
+        Find<OptionsMenu>("OptionsPanel").gameObject.SetActive(false);
+        Run("click Options", "click SaveChanges");
+        Assert.Equal(Screen.resolutions.Length, Find<Dropdown>("Resolution").options.Count);
+
+        Engine.Reset();
+        OpenMenu();
+        Run("click Options");
+        Assert.Equal((1, 1f), (QualitySettings.vSyncCount, AudioListener.volume));
     }
 
     static void AssertApplied()

@@ -50,7 +50,12 @@ namespace UnityEngine
                 if (r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) routines.Remove(r);
                 else if (frame >= r.frame && time >= r.time) Step(r);
             textField = null;
-            Each("OnGUI", b => b.started);
+            // OnGUI runs once for each event of the frame: a Layout pass, then the Repaint.
+            foreach (var type in new[] { EventType.Layout, EventType.Repaint })
+            {
+                Event.current = new Event { type = type };
+                Each("OnGUI", b => b.started);
+            }
             mouse = default;
             typed = "";
         }
@@ -96,17 +101,26 @@ namespace UnityEngine
                 if (!b.destroyed && b.enabled && b.gameObject.activeInHierarchy && pick(b)) Send(b, message);
         }
 
-        // Awake and OnEnable of the behaviours not yet woken on an active object and its children.
+        // Awake once, and OnEnable each time it becomes active, of the behaviours on an active
+        // object and its children.
         internal static void Wake(GameObject g)
         {
             if (!g.activeInHierarchy) return;
-            foreach (var b in g.components.OfType<MonoBehaviour>().Where(b => !b.woken).ToList())
+            foreach (var b in g.components.OfType<MonoBehaviour>().Where(b => !b.active).ToList())
             {
-                b.woken = true;
-                Send(b, "Awake");
+                var first = !b.woken;
+                b.woken = b.active = true;
+                if (first) Send(b, "Awake");
                 Send(b, "OnEnable");
             }
             g.transform.children.ToList().ForEach(t => Wake(t.gameObject));
+        }
+
+        // A deactivated object's behaviours and its children's wake again when it is activated.
+        internal static void Sleep(GameObject g)
+        {
+            g.components.OfType<MonoBehaviour>().ToList().ForEach(b => b.active = false);
+            g.transform.children.ForEach(t => Sleep(t.gameObject));
         }
 
         // A message that throws is written out and the frame goes on, as in Unity.

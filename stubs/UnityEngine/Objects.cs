@@ -56,6 +56,7 @@ namespace UnityEngine
         {
             activeSelf = value;
             if (value) Engine.Wake(this);
+            else Engine.Sleep(this);
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
@@ -88,7 +89,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        internal bool woken, started;
+        internal bool woken, active, started;
         public void StartCoroutine(IEnumerator routine) => Engine.Step(new Engine.Routine { owner = this, body = routine });
         public static void print(object message) => Debug.Log(message);
     }

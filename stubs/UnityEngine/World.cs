@@ -185,7 +185,16 @@ namespace UnityEngine
 
     public static class GUI
     {
-        public static string TextField(Rect position, string text) => Engine.textField = text + Input.inputString;
+        // The text typed this frame is taken in the Layout pass, as Unity takes it in the key's own event.
+        public static string TextField(Rect position, string text) => Engine.textField = text + (Event.current.type == EventType.Layout ? Input.inputString : "");
+    }
+
+    public enum EventType { Layout, Repaint }
+
+    public class Event
+    {
+        public static Event current { get; internal set; }
+        public EventType type;
     }
 
     public class CanvasGroup : Behaviour
