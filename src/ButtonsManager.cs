@@ -15,7 +15,7 @@ public class ButtonsManager : MonoBehaviour
     public Text pourentage;
     public Text LoadingText;
     public GameObject OptionsPanel;
-    float minimaumLoadTime = 3.5f;
+    float minimumLoadTime = 3.5f;
 
 
 

@@ -17,7 +17,7 @@ public class Preloader : MonoBehaviour
     public Text pourentage;
     public Text LoadingText;
 
-    private float minimaumLoadTime = 3.5f;
+    private float minimumLoadTime = 3.5f;
     private bool canLoad = true;
 
     void Start()
@@ -28,9 +28,9 @@ public class Preloader : MonoBehaviour
         pourentage.text = "0%";
         LoadingText.text = "Loading ... Please Wait";
 
-        if (Time.time < minimaumLoadTime)
+        if (Time.time < minimumLoadTime)
         {
-            FadeTime = minimaumLoadTime;
+            FadeTime = minimumLoadTime;
         }
         else
         {
@@ -40,24 +40,24 @@ public class Preloader : MonoBehaviour
 
     void Update()
     {
-        if (Time.time < minimaumLoadTime)
+        if (Time.time < minimumLoadTime)
         {
             // Alpha stays at 1 until 1.5 seconds, then drops to 0 by 2.5 seconds.
             TheFader.alpha = 1f - (Time.time - 1.5f);
         }
-        if (Time.time > minimaumLoadTime && FadeTime != 0f)
+        if (Time.time > minimumLoadTime && FadeTime != 0f)
         {
             // After 3.5 seconds alpha climbs back, reaching 1 at 4.5 seconds.
-            TheFader.alpha = Time.time - minimaumLoadTime;
+            TheFader.alpha = Time.time - minimumLoadTime;
             if (TheFader.alpha >= 1)
             {
-                StartCoroutine(LoadAsyncrhnously(nextScene));
+                StartCoroutine(LoadAsynchronously(nextScene));
                 canLoad = false;
             }
         }
     }
 
-    IEnumerator LoadAsyncrhnously(string nextScene)
+    IEnumerator LoadAsynchronously(string nextScene)
     {
         if (canLoad == true)
         {
