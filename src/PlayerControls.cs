@@ -46,7 +46,7 @@ public class PlayerControls : MonoBehaviour
     CharacterController m_CharacterController;
     AudioSource m_AudioSource;
     Camera m_Camera;
-    PlayerManager playerManger;
+    PlayerManager playerManager;
     PlayerStats playerStats;
 
 
@@ -54,7 +54,7 @@ public class PlayerControls : MonoBehaviour
     private void Start()
     {
         playerStats = new PlayerStats();
-        playerManger = GetComponent<PlayerManager>();
+        playerManager = GetComponent<PlayerManager>();
         m_StepCycle = 0f;
         // Starts at 0, so the first moving frame already passes the threshold and plays a step.
         m_NextStep = m_StepCycle / 2f;
@@ -70,7 +70,7 @@ public class PlayerControls : MonoBehaviour
         // Movement locked by a respawn is unlocked once the controller touches ground.
         if (m_CharacterController.isGrounded)
         {
-            playerManger.CanMove = true;
+            playerManager.CanMove = true;
         }
         tester = m_CharacterController.isGrounded;
         Move();
@@ -127,7 +127,7 @@ public class PlayerControls : MonoBehaviour
         transform.Rotate(0, camX ,0);
         m_Camera.transform.localRotation = Quaternion.Euler(camY, 0, 0);
 
-        if ( playerManger.CanMove)
+        if ( playerManager.CanMove)
         {
             // verticalVelocity is the rise per physics step of 0.02 s, scaled here to this frame.
             Vector3 Velocity = new Vector3(moveX, verticalVelocity * Time.deltaTime / Time.fixedDeltaTime, moveZ);
