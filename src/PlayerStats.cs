@@ -8,7 +8,7 @@ public class PlayerStats
     private float health = 100;             //VALUE OF PLAYER HEALTH
     private float stamina = 20;             //VALUE OF PLAYER STAMINA
     private float inventorySlots = 10;      //VALUE OF PLAYER INVENTORY SLOTS
-    private float torchEnery = 50f;        //VALUE OF PLAYER TORCH ENERGY
+    private float torchEnergy = 50f;        //VALUE OF PLAYER TORCH ENERGY
     
         
     public float Health
@@ -58,15 +58,15 @@ public class PlayerStats
             inventorySlots = value;     // SET VALUE OF INVENTORY SLOTS
         }
     }
-    public float TorchEnery
+    public float TorchEnergy
     {
         get
         {
-            return torchEnery;
+            return torchEnergy;
         }
         set
         {
-            torchEnery = value;
+            torchEnergy = value;
         }
     }
 }
