@@ -9,7 +9,7 @@ using UnityEngine;
 public class PlayerControls : MonoBehaviour
 {
     public bool tester;    
-    bool jump;
+    bool wasGrounded;
     float m_StepCycle;
     float m_NextStep;
     [SerializeField]
@@ -158,14 +158,14 @@ public class PlayerControls : MonoBehaviour
         {
             verticalVelocity -= GaravityFactor * Time.deltaTime;
         }
-        // jump holds last frame's grounded state, so this fires on the frame of touching down, and
-        // also on the first grounded frame since it starts false.
-        if (!jump && m_CharacterController.isGrounded)
+        // wasGrounded holds last frame's grounded state, so this fires on the frame of touching
+        // down, and also on the first grounded frame since it starts false.
+        if (!wasGrounded && m_CharacterController.isGrounded)
         {
             PlayLandingSound();
         }        
 
-        jump = m_CharacterController.isGrounded;
+        wasGrounded = m_CharacterController.isGrounded;
     }
 
     void PlayJumpSound()
