@@ -15,7 +15,6 @@ public class ButtonsManager : MonoBehaviour
     public Text pourentage;
     public Text LoadingText;
     public GameObject OptionsPanel;
-    float minimumLoadTime = 3.5f;
 
 
 
